@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using MELDADEX.APP.Core;
+using MELDADEX.APP.Resources;
+
+namespace MELDADEX.APP.Admin.Core
+{
+    #region ConfigurationManagement
+
+    public class rrappConfiguration
+    {
+        public DatabaseConfiguration Database;
+        public RegisterConfiguration Register;
+    }
+
+    public class DatabaseConfiguration
+    {
+        public string Server;
+        public string Name;
+        public string ConnectionString;
+    }
+
+    public class RegisterConfiguration
+    {
+        public string StorePicture;
+    }
+
+    public static class ConfigurationManagement
+    {
+        public static rrappConfiguration Read()
+        {
+            // CodeBase: where the DLL was built to, also when it is shadow-copied
+            string folder = Path.GetDirectoryName(new Uri(typeof(ConfigurationManagement).Assembly.CodeBase).LocalPath);
+            using (FileStream stream = File.OpenRead(Path.Combine(folder, "rrapp.config")))
+            {
+                return (rrappConfiguration)new XmlSerializer(typeof(rrappConfiguration)).Deserialize(stream);
+            }
+        }
+    }
+
+    #endregion
+
+    #region ApplicationHelper
+
+    public static class ApplicationHelper
+    {
+        public static void HelpAbout(string serverName, string dbName, string appTitle)
+        {
+            MessageBox.Show(ResAppText.Text("Version") + ": " + SharedData.Version + Environment.NewLine
+                + ResAppText.Text("Server") + ": " + serverName + Environment.NewLine
+                + ResAppText.Text("Database") + ": " + dbName, appTitle);
+        }
+    }
+
+    #endregion
+}

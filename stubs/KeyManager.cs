@@ -1,0 +1,21 @@
+// Stand-in for the outside licence library, which can't be had here: Validate always refuses.
+using System;
+
+namespace RR.ProdLicense.Rules
+{
+    #region KeyManager
+
+    public class KeyManager
+    {
+        public int SoftwareID { get; set; }
+
+        public string SoftwareKey { get; set; }
+
+        public bool Validate(string connectionString, ref DateTime expirationDate, ref Byte edition, ref Byte type, ref int machines)
+        {
+            return false;
+        }
+    }
+
+    #endregion
+}
