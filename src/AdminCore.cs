@@ -48,9 +48,8 @@ namespace MELDADEX.APP.Admin.Core
     {
         public static void HelpAbout(string serverName, string dbName, string appTitle)
         {
-            MessageBox.Show(ResAppText.Text("Version") + ": " + SharedData.Version + Environment.NewLine
-                + ResAppText.Text("Server") + ": " + serverName + Environment.NewLine
-                + ResAppText.Text("Database") + ": " + dbName, appTitle);
+            MessageBox.Show(string.Format("{0}: {1}\n{2}: {3}\n{4}: {5}", ResAppText.Text("Version"), SharedData.Version,
+                ResAppText.Text("Server"), serverName, ResAppText.Text("Database"), dbName), appTitle);
         }
     }
 

@@ -7,9 +7,8 @@ namespace RR.ProdLicense.Rules
 
     public class KeyManager
     {
-        public int SoftwareID { get; set; }
-
-        public string SoftwareKey { get; set; }
+        public int SoftwareID;
+        public string SoftwareKey;
 
         public bool Validate(string connectionString, ref DateTime expirationDate, ref Byte edition, ref Byte type, ref int machines)
         {

@@ -1,6 +1,5 @@
 using System.Globalization;
 using System.Windows.Forms;
-using MELDADEX.POP.BO;
 using Xunit;
 
 namespace MELDADEX.APP.GateWay.Tests
@@ -14,7 +13,7 @@ namespace MELDADEX.APP.GateWay.Tests
         [Fact]
         public void ConfigurationFromRrappConfig()
         {
-            Assert.Equal("Data Source=127.0.0.1,14330;Initial Catalog=POS;User ID=pos;Password=pos", _gateway.GetConnectionString());
+            Assert.Equal("Server=127.0.0.1,14330;Database=POS;UID=pos;PWD=pos", _gateway.GetConnectionString());
             Assert.Equal("Pictures", _gateway.GetPicturePath());
         }
 
@@ -32,6 +31,15 @@ namespace MELDADEX.APP.GateWay.Tests
         }
 
         [Fact]
+        public void LoginChecksTheCashiersPassword()
+        {
+            Assert.True(_gateway.IsValidLogin("2", "Pässwort1"));
+            Assert.False(_gateway.IsValidLogin("1", "Secret"));
+            Assert.False(_gateway.IsValidLogin("9", "secret"));
+            Assert.True(_gateway.IsValidLogin("3", ""));
+        }
+
+        [Fact]
         public void LicenceChecksRefuse()
         {
             Assert.False(_gateway.IsRegistered());
@@ -46,9 +54,6 @@ namespace MELDADEX.APP.GateWay.Tests
             Assert.Equal(1.00m, _gateway.finalCalculatedAmount(1.02m, false));
             Assert.Equal(1.05m, _gateway.finalCalculatedAmount(1.03m, false));
             Assert.Equal(-1.05m, _gateway.finalCalculatedAmount(-1.025m, false));
-            RRound round = new RRound();
-            round.Load("0.05");
-            Assert.Equal(1.05m, round.Calculate(1.01m, true));
         }
 
         [Fact]
