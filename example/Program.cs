@@ -17,7 +17,7 @@ namespace MELDADEX.APP.GateWay.Example
                 "IsRegistered: " + gateway.IsRegistered(),
                 "IsPDATerminalRegistered: " + gateway.IsPDATerminalRegistered(),
                 "GetPicturePath: " + gateway.GetPicturePath(),
-                "GetResourceString(Server): " + gateway.GetResourceString("Server"),
+                "GetResourceString: " + gateway.GetResourceString("Server"),
                 "GetWindows_Settings: " + gateway.GetWindows_Settings()));
             gateway.LoadConfiguration(args[2]);
             for (int i = 3; i < args.Length; i++)

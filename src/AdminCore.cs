@@ -31,7 +31,7 @@ namespace MELDADEX.APP.Admin.Core
     {
         public static rrappConfiguration Read()
         {
-            // CodeBase: where the DLL was built to, also when it is shadow-copied
+            // CodeBase: the build folder, also when the DLL is shadow-copied
             string folder = Path.GetDirectoryName(new Uri(typeof(ConfigurationManagement).Assembly.CodeBase).LocalPath);
             using (FileStream stream = File.OpenRead(Path.Combine(folder, "rrapp.config")))
             {

@@ -1,4 +1,4 @@
-// Stand-in for the outside licence library, which can't be had here: Validate always refuses.
+// Stand-in for the outside licence library: Validate always refuses.
 using System;
 
 namespace RR.ProdLicense.Rules

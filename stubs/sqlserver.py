@@ -15,12 +15,12 @@ def nvarchar(v):
     return b'\xff\xff' if v is None else struct.pack('<H', len(b)) + b
 
 
-def query(data):  # RPC of sp_executesql: the statement, its declarations, then the parameters
+def query(data):  # sp_executesql: statement, declarations, parameters
     i = int.from_bytes(data[:4], 'little') + 6  # past ALL_HEADERS, procedure id and options
     values = []
     while i < len(data):
         n = i + 1 + data[i] * 2
-        size = int.from_bytes(data[n + 9:n + 11], 'little')  # past status, type, max length, collation; the name loses its '@'
+        size = int.from_bytes(data[n + 9:n + 11], 'little')  # past status, type, max length, collation; name without '@'
         values.append((data[i + 3:n].decode('utf-16-le'), None if size == 0xFFFF else data[n + 11:n + 11 + size].decode('utf-16-le')))
         i = n + 11 + size % 0xFFFF
     cur = db.execute(values[0][1], dict(values[2:]))
@@ -34,7 +34,7 @@ class Tds(socketserver.StreamRequestHandler):
     def handle(self):
         while True:
             head, data = b'\0\0', b''
-            while not head[1] & 1:  # until the last packet of the message
+            while not head[1] & 1:  # until the message's last packet
                 head = self.rfile.read(8)
                 if len(head) < 8:
                     return
@@ -49,4 +49,5 @@ class Tds(socketserver.StreamRequestHandler):
             self.wfile.write(struct.pack('>BBHI', 4, 1, len(reply) + 8, 0) + reply)
 
 
+socketserver.ThreadingTCPServer.allow_reuse_address = True
 socketserver.ThreadingTCPServer(('127.0.0.1', int(sys.argv[1])), Tds).serve_forever()
