@@ -153,7 +153,7 @@ namespace MELDADEX.APP.GateWay
         {
             
             string strAppTitle = AppTitle;
-            string strCS = _config.Database.ConnectionString;
+            string strCS = GetConnectionString();
             string strServerName = _config.Database.Server;
             string strDBName = _config.Database.Name;
             ApplicationHelper.HelpAbout(strServerName, strDBName, strAppTitle);
@@ -161,6 +161,7 @@ namespace MELDADEX.APP.GateWay
 
         public string GetPicturePath()
         {
+            if (_config == null) _config = ConfigurationManagement.Read();
             string storePath = _config.Register.StorePicture;
             return storePath;
         }
@@ -226,7 +227,7 @@ namespace MELDADEX.APP.GateWay
         {
             System.Windows.Forms.Application.DoEvents();
 
-            return _RRound.Calculate(cVal, false);
+            return _RRound.Calculate(cVal, Calc);
 
         }
 

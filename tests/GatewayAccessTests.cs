@@ -13,8 +13,8 @@ namespace MELDADEX.APP.GateWay.Tests
         [Fact]
         public void ConfigurationFromRrappConfig()
         {
-            Assert.Equal("Server=127.0.0.1,14330;Database=POS;UID=pos;PWD=pos", _gateway.GetConnectionString());
             Assert.Equal("Pictures", _gateway.GetPicturePath());
+            Assert.Equal("Server=127.0.0.1,14330;Database=POS;UID=pos;PWD=pos", _gateway.GetConnectionString());
         }
 
         [Fact]
@@ -54,6 +54,7 @@ namespace MELDADEX.APP.GateWay.Tests
             Assert.Equal(1.00m, _gateway.finalCalculatedAmount(1.02m, false));
             Assert.Equal(1.05m, _gateway.finalCalculatedAmount(1.03m, false));
             Assert.Equal(-1.05m, _gateway.finalCalculatedAmount(-1.025m, false));
+            Assert.Equal(1.05m, _gateway.finalCalculatedAmount(1.01m, true));
         }
 
         [Fact]
@@ -85,7 +86,6 @@ namespace MELDADEX.APP.GateWay.Tests
                 Application.OpenForms[0].Close();
             };
             timer.Start();
-            _gateway.GetConnectionString();
             _gateway.ShowAbout("Till");
             Assert.Equal("Till", title);
         }
