@@ -78,8 +78,7 @@ namespace MELDADEX.APP.GateWay
 
         public string GetVersion()
         {
-            string gateWayVer = SharedData.Version;
-            return gateWayVer;
+            return SharedData.Version;
         }
 
         public bool IsRegistered()
@@ -152,18 +151,14 @@ namespace MELDADEX.APP.GateWay
         public void ShowAbout(string AppTitle)
         {
             
-            string strAppTitle = AppTitle;
-            string strCS = GetConnectionString();
-            string strServerName = _config.Database.Server;
-            string strDBName = _config.Database.Name;
-            ApplicationHelper.HelpAbout(strServerName, strDBName, strAppTitle);
+            if (_config == null) _config = ConfigurationManagement.Read();
+            ApplicationHelper.HelpAbout(_config.Database.Server, _config.Database.Name, AppTitle);
         }
 
         public string GetPicturePath()
         {
             if (_config == null) _config = ConfigurationManagement.Read();
-            string storePath = _config.Register.StorePicture;
-            return storePath;
+            return _config.Register.StorePicture;
         }
 
         public bool IsValidLogin(string UserName, string password)
@@ -189,9 +184,7 @@ namespace MELDADEX.APP.GateWay
                 }
                 string decryptPassword = Cryptographer.Decrypt(strPassword);
 
-                bool authorised = ((string.IsNullOrEmpty(password) && string.IsNullOrEmpty(strPassword)) || password.Equals(decryptPassword, StringComparison.Ordinal));
-
-                return authorised;
+                return (string.IsNullOrEmpty(password) && string.IsNullOrEmpty(strPassword)) || password.Equals(decryptPassword, StringComparison.Ordinal);
             }
 
         }
@@ -201,10 +194,8 @@ namespace MELDADEX.APP.GateWay
 
         public string GetWindows_Settings()
         {
-            string val;
             CultureInfo ci = CultureInfo.CurrentCulture;
-            val = Convert.ToString(ci.NumberFormat.CurrencyDecimalDigits + ";" + ci.NumberFormat.NumberDecimalDigits);
-            return val;
+            return ci.NumberFormat.CurrencyDecimalDigits + ";" + ci.NumberFormat.NumberDecimalDigits;
         }
 
 
