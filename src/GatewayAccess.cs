@@ -204,7 +204,7 @@ namespace MELDADEX.APP.GateWay
             return ResAppText.Text(key);
         }
 
-        #region Gateway - 3.3
+        #region Cash Rounding
 
         public void LoadConfiguration(string sval)
         {
