@@ -68,13 +68,21 @@ namespace MELDADEX.APP.GateWay
 
         public string GetConnectionString()
         {
-            if (_config == null) _config = ConfigurationManagement.Read();
-            return _config.Database.ConnectionString;
+            return Config.Database.ConnectionString;
 
         }
 
         private rrappConfiguration _config;
         private RRound _RRound;
+
+        private rrappConfiguration Config
+        {
+            get
+            {
+                if (_config == null) _config = ConfigurationManagement.Read();
+                return _config;
+            }
+        }
 
         public string GetVersion()
         {
@@ -151,14 +159,12 @@ namespace MELDADEX.APP.GateWay
         public void ShowAbout(string AppTitle)
         {
             
-            if (_config == null) _config = ConfigurationManagement.Read();
-            ApplicationHelper.HelpAbout(_config.Database.Server, _config.Database.Name, AppTitle);
+            ApplicationHelper.HelpAbout(Config.Database.Server, Config.Database.Name, AppTitle);
         }
 
         public string GetPicturePath()
         {
-            if (_config == null) _config = ConfigurationManagement.Read();
-            return _config.Register.StorePicture;
+            return Config.Register.StorePicture;
         }
 
         public bool IsValidLogin(string UserName, string password)
